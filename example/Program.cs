@@ -76,10 +76,10 @@ public static class Example
     static string Status()
     {
         string status = string.Format(CultureInfo.InvariantCulture, "t={0:0.00} {1}", Time.time, Game.gameState);
-        foreach (string bar in new[] { "Health Bar 1", "Health Bar 2" })
-            if (GameObject.Find(bar) != null)
-                status += string.Format(CultureInfo.InvariantCulture, " | {0} {1:0.00}", GameObject.Find(bar).transform.FindChild("Player Name").GetComponent<Text>().text,
-                    GameObject.Find(bar).transform.FindChild("Mask").GetComponent<Image>().fillAmount);
+        foreach (GameObject bar in new[] { GameObject.Find("Health Bar 1"), GameObject.Find("Health Bar 2") })
+            if (bar)
+                status += string.Format(CultureInfo.InvariantCulture, " | {0} {1:0.00}", bar.transform.FindChild("Player Name").GetComponent<Text>().text,
+                    bar.transform.FindChild("Mask").GetComponent<Image>().fillAmount);
         foreach (GameObject player in new[] { Game.player1, Game.player2 })
             if (player)
                 status += string.Format(CultureInfo.InvariantCulture, " | {0} {1:0.00},{2:0.00}", player.name, player.transform.position.x, player.transform.position.y);

@@ -62,12 +62,9 @@ namespace UnityEngine
             foreach (Pending p in Due(destroys))
                 Kill(p.target);
             Input.EndFrame();
-            if (levelToLoad != null)
-            {
-                string level = levelToLoad;
-                levelToLoad = null;
-                Load(level);
-            }
+            string level = levelToLoad;
+            levelToLoad = null;
+            if (level != null) Load(level);
         }
 
         static void Load(string level)
@@ -101,7 +98,6 @@ namespace UnityEngine
 
         internal static void Enable(GameObject g)
         {
-            if (!objects.Contains(g)) return;
             foreach (Behaviour b in g.GetComponents<Behaviour>())
                 if (b.awoken) Send(b, "OnEnable"); else Wake(b);
             foreach (Transform child in g.transform.children.ToArray())
@@ -117,7 +113,7 @@ namespace UnityEngine
         internal static void Send(Component target, string method, params object[] args)
         {
             MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (m != null && m.GetParameters().Length == args.Length)
+            if (m != null)
                 m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 

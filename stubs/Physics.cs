@@ -2,6 +2,7 @@
 // axis-aligned boxes, bodies pushed out of static colliders, and OnTriggerEnter2D when a trigger starts to overlap.
 using System.Collections.Generic;
 using System.Linq;
+using Pair = System.ValueTuple<UnityEngine.Collider2D, UnityEngine.Collider2D>;
 
 namespace UnityEngine
 {
@@ -58,8 +59,8 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0, -9.81f);
-        static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
-        static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+        static readonly HashSet<Pair> ignored = new HashSet<Pair>();
+        static HashSet<Pair> touching = new HashSet<Pair>();
 
         public static void IgnoreCollision(Collider2D collider1, Collider2D collider2)
         {
@@ -82,7 +83,7 @@ namespace UnityEngine
                 foreach (Collider2D wall in colliders.Where(w => !w.isTrigger && w.Body == null && !ignored.Contains((c, w))))
                     PushOut(c, wall);
 
-            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            HashSet<Pair> now = new HashSet<Pair>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
@@ -91,7 +92,7 @@ namespace UnityEngine
                     if ((a.isTrigger || b.isTrigger) && (body == null || body != b.Body) && !ignored.Contains((a, b)) && Overlaps(Overlap(a, b)))
                         now.Add((a, b));
                 }
-            (Collider2D, Collider2D)[] entered = now.Where(p => !touching.Contains(p)).ToArray();
+            Pair[] entered = now.Where(p => !touching.Contains(p)).ToArray();
             touching = now;
             foreach ((Collider2D a, Collider2D b) in entered)
             {
