@@ -21,10 +21,10 @@ public class FinishTests : Play
     }
 
     [Fact]
-    public void The_oven_fatality_happens_once_and_attacks_no_longer_throw()
+    public void The_oven_fatality_happens_once_by_the_winner_and_attacks_no_longer_throw()
     {
         KillPlayer2();
-        string output = Run("press Fire1_P1", "wait 0.4");
+        string output = Run("press Fire1_P2", "wait 0.4", "press Fire1_P1", "wait 0.4");
         Assert.False(Game.player1.transform.FindChild("Explosion").gameObject.active);
         output += Run("wait 0.2", "press Fire2_P1", "wait 1");
         Assert.True(Game.player1.transform.FindChild("Explosion").gameObject.active);

@@ -81,14 +81,14 @@ public class MatchTests : Play
     }
 
     [Fact]
-    public void Projectiles_that_meet_destroy_each_other_and_a_wall_takes_the_script()
+    public void Projectiles_that_meet_and_at_a_wall_are_destroyed()
     {
         Run("click Multiplayer", "wait 4.1", "press Fire2_P2", "wait 0.5", "press Fire2_P1", "wait 0.5");
         Assert.Null(GameObject.Find("Projectile"));
         Assert.Equal(1f, Fighter(1).health);
         Assert.Equal(1f, Fighter(2).health);
         string output = Run("hold Horizontal_P1 -1", "wait 2", "press Fire2_P1", "wait 0.1");
-        Assert.Null(GameObject.Find("Projectile").GetComponent<Projectile>());
+        Assert.Null(GameObject.Find("Projectile"));
         Assert.Contains("[audio] Prefab(Clone): hit_small", output);
     }
 

@@ -10,11 +10,11 @@ public class Projectile : MonoBehaviour
 	void OnTriggerEnter2D(Collider2D other) {
 		if(other.name == "Projectile" || other.name == "BigProjectile") {
 			Destroy(other.gameObject);
-			Destroy(this);
+			Destroy(gameObject);
 		}
         if (other.name.ToLower() == "wall 1" || other.name.ToLower() == "wall")
         {
-            Destroy(this);
+            Destroy(gameObject);
         }
     }
     void OnDestroy()

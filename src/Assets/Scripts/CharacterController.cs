@@ -189,7 +189,7 @@ public class CharacterControl : MonoBehaviour {
             bool attack3 = !isAI ? Input.GetButtonDown("Fire3" + inputPrepender) : fire3_AI;
             if (attack1 || attack2 || attack3)
             {
-                if(lastFatality == 0)
+                if(isAlive && lastFatality == 0)
                 {
                         StartCoroutine(Fatality());
                 }
