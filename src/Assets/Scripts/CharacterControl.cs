@@ -38,7 +38,7 @@ public class CharacterControl : MonoBehaviour {
     public string deathFromMicro = "deathMicroFromMicro";
     public string deathFromOven = "deathMicroFromOven";
 
-    private string inputPrepender = "P1_";
+    private string inputSuffix = "_P1";
 
     private Animator animator;
 
@@ -79,13 +79,13 @@ public class CharacterControl : MonoBehaviour {
 
         if (whichPlayer == WhichPlayer.Player1)
         {
-            inputPrepender = "_P1";
+            inputSuffix = "_P1";
             doorCollider.size = new Vector2(4.8f, 1f);
             door.transform.localPosition = new Vector3(0f, 0f, 0f);
         }
         else
         {
-            inputPrepender = "_P2";
+            inputSuffix = "_P2";
             doorCollider.size = new Vector2(4.8f, 3f);
             door.transform.localPosition = new Vector3(0f, -1.5f, 0f);
         }
@@ -110,9 +110,9 @@ public class CharacterControl : MonoBehaviour {
 
         Rigidbody2D rb2d = gameObject.GetComponent<Rigidbody2D>();
 
-        float h = (isAI ? horizontalDirection_AI : Input.GetAxis("Horizontal" + inputPrepender));
+        float h = (isAI ? horizontalDirection_AI : Input.GetAxis("Horizontal" + inputSuffix));
         float vSpeed = rb2d.velocity.y;
-        bool jump = isAI ? jump_AI : Input.GetButtonDown("Jump" + inputPrepender);
+        bool jump = isAI ? jump_AI : Input.GetButtonDown("Jump" + inputSuffix);
 
         if (isAlive && jump && vSpeed == 0)
         {
@@ -145,7 +145,7 @@ public class CharacterControl : MonoBehaviour {
         if (Game.gameState == GameState.GAMEPLAY)
         {
             //ATTACK 1
-            bool attack1 = !isAI ? Input.GetButtonDown("Fire1" + inputPrepender) : fire1_AI;
+            bool attack1 = !isAI ? Input.GetButtonDown("Fire1" + inputSuffix) : fire1_AI;
             if (isAlive && attack1)
             {
                 if (Time.time - lastAttack1 > 0.25f)
@@ -153,7 +153,7 @@ public class CharacterControl : MonoBehaviour {
             }
 
             //ATTACK 2
-            bool attack2 = !isAI ? Input.GetButtonDown("Fire2" + inputPrepender) : fire2_AI;
+            bool attack2 = !isAI ? Input.GetButtonDown("Fire2" + inputSuffix) : fire2_AI;
             if (isAlive && projectile == null && attack2)
             {
                 if (Time.time -lastAttack2 > 1.50f)
@@ -161,7 +161,7 @@ public class CharacterControl : MonoBehaviour {
             }
 
             //ATTACK 3
-            bool attack3 = !isAI ? Input.GetButtonDown("Fire3" + inputPrepender) : fire3_AI;
+            bool attack3 = !isAI ? Input.GetButtonDown("Fire3" + inputSuffix) : fire3_AI;
             if (isAlive && projectile == null && attack3)
             {
                 if (Time.time - lastAttack3 > 3.05f)
@@ -184,9 +184,9 @@ public class CharacterControl : MonoBehaviour {
 
         if (Game.gameState == GameState.FINISH)
         {
-            bool attack1 = !isAI ? Input.GetButtonDown("Fire1" + inputPrepender) : fire1_AI;
-            bool attack2 = !isAI ? Input.GetButtonDown("Fire2" + inputPrepender) : fire2_AI;
-            bool attack3 = !isAI ? Input.GetButtonDown("Fire3" + inputPrepender) : fire3_AI;
+            bool attack1 = !isAI ? Input.GetButtonDown("Fire1" + inputSuffix) : fire1_AI;
+            bool attack2 = !isAI ? Input.GetButtonDown("Fire2" + inputSuffix) : fire2_AI;
+            bool attack3 = !isAI ? Input.GetButtonDown("Fire3" + inputSuffix) : fire3_AI;
             if (attack1 || attack2 || attack3)
             {
                 if(isAlive && lastFatality == 0)
