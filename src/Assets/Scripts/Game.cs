@@ -75,7 +75,7 @@ public class Game : MonoBehaviour {
         startSize = startSize * scaleFactor;
 
         float targetSize = Mathf.Min(10, Mathf.Max(startSize, Vector3.Distance(player1.transform.position, player2.transform.position)));
-        Camera.main.orthographicSize = Camera.main.orthographicSize += (targetSize - Camera.main.orthographicSize) * Time.deltaTime;
+        Camera.main.orthographicSize += (targetSize - Camera.main.orthographicSize) * Time.deltaTime;
         Camera.main.orthographicSize = Mathf.Min(10f, Mathf.Max(startSize, Camera.main.orthographicSize));
 
         Vector3 midPoint = player1.transform.position + (player2.transform.position - player1.transform.position) * 0.5f;
@@ -116,7 +116,7 @@ public class Game : MonoBehaviour {
         Debug.Log("Finish him!");
         PersistentAudioController.Play("Audio/finishing_move");
         SpriteRenderer sr = GameObject.Find("background1").GetComponent<SpriteRenderer>();
-        Go.to(sr, 1f, (new GoTweenConfig()).colorProp("color", (Color)new Color32(141, 56, 56, 255)));
+        Go.to(sr, 1f, (new GoTweenConfig()).colorProp("color", new Color32(141, 56, 56, 255)));
         yield return new WaitForSeconds(10f);
 
         if (!finishing)

@@ -40,7 +40,7 @@ namespace UnityEngine.UI
       string[] lines = component.text.Split('\n');
 
       Vector3 offset = Vector3.zero;
-      float letter_offset = spacing * (float)(component.fontSize) / 100.0f;
+      float letter_offset = spacing * component.fontSize / 100.0f;
       float alignment_factor = 0;
       int vert_index = 0;
 
