@@ -3,14 +3,13 @@ using UnityEngine;
 public class TestCharacterSelectIdle : MonoBehaviour
 {
 
-	#region Use this for initialization
+	// Use this for initialization
 	void Start()
 	{
         
 	}
-	#endregion
 
-	#region Update is called once per frame
+	// Update is called once per frame
 	void FixedUpdate()
     {
         if (Input.GetKeyDown(KeyCode.A))
@@ -21,5 +20,4 @@ public class TestCharacterSelectIdle : MonoBehaviour
         {
         }
     }
-	#endregion
 }

@@ -11,15 +11,14 @@ public class TwirlController : MonoBehaviour
     Vector2 end = new Vector2(1, 1);
 
 
-    #region Use this for initialization
+    // Use this for initialization
     void Start()
     {
         twirlEffect = GetComponent<Twirl>();
         twirlEffect.enabled = false;
     }
-    #endregion
 
-    #region Update is called once per frame
+    // Update is called once per frame
     void Update()
     {
         if (!isEnabled)
@@ -39,5 +38,4 @@ public class TwirlController : MonoBehaviour
         twirlEffect.radius = new Vector2(x, y);
         twirlEffect.center = new Vector2(screenPosition.x, screenPosition.y);
     }
-    #endregion
 }
